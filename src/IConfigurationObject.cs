@@ -1,0 +1,6 @@
+namespace Moonlit.Configuration;
+
+public interface IConfigurationObject<TConfig>
+{
+    TConfig Value { get; }
+}

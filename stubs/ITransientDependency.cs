@@ -1,0 +1,6 @@
+// Stand-in for the Moonlit framework, which can't be had.
+namespace Moonlit.DependencyInjection;
+
+public interface ITransientDependency
+{
+}
