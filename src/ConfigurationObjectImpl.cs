@@ -11,9 +11,9 @@ namespace Moonlit.Configuration
     {
         private readonly IOptionsMonitor<TConfig> _options;
 
-        public ConfigurationObjectImpl(IOptionsMonitor<TConfig> _options)
+        public ConfigurationObjectImpl(IOptionsMonitor<TConfig> options)
         {
-            this._options = _options;
+            _options = options;
         }
 
         /// <summary>
