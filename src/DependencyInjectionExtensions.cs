@@ -8,9 +8,9 @@ public static class DependencyInjectionExtensions
     /// <summary>
     /// Only adds the installer; the binding happens when its Install runs.
     /// </summary>
-    public static IMoonlitApplicationBuilder AddConfiguration(this IMoonlitApplicationBuilder applicationBuilder, IConfiguration configure)
+    public static IMoonlitApplicationBuilder AddConfiguration(this IMoonlitApplicationBuilder applicationBuilder, IConfiguration configuration)
     {
-        applicationBuilder.AddInstaller(new OptionsModuleInstaller(configure));
+        applicationBuilder.AddInstaller(new OptionsModuleInstaller(configuration));
         return applicationBuilder;
     }
 }
