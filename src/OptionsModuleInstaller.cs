@@ -47,10 +47,9 @@ internal class OptionsModuleInstaller : IModuleInstaller
             }
 
             var sectionName = type.GetCustomAttribute<ConfigurationSectionAttribute>()!.SectionName;
-            var name = Options.DefaultName;
             // A missing section binds as empty, leaving property defaults. A null binder action
             // keeps the default binder settings.
-            context.Services.Configure(name, type, _configuration.GetSection(sectionName), null);
+            context.Services.Configure(Options.DefaultName, type, _configuration.GetSection(sectionName), null);
         });
     }
 }
